@@ -1,0 +1,13 @@
+using UpdaterLuis.Processor;
+using System;
+using System.Collections.Generic;
+
+namespace UpdaterLuis
+{
+    /// <summary>
+    /// Maps a handler type to a factory that builds a fresh handler for it.
+    /// </summary>
+    public class LuisHandlerFabric : Dictionary<Type, Func<LuisApiHandler>>
+    {
+    }
+}

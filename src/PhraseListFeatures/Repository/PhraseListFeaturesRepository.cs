@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
+using Common.Datas;
+using Common.SharedObject;
+using MoreLinq;
+using UpdaterLuis.ApiHandler;
+using UpdaterLuis.ApiHandler.Models;
+
+namespace UpdaterLuis.PhraseListFeatures.Repository
+{
+    /// <summary>
+    /// Base for one entity family: compares database names with the phrase lists whose names
+    /// contain RadicalPhraseListName and sends the missing ones to the service.
+    /// </summary>
+    public abstract class PhraseListFeaturesRepository
+    {
+        protected const string RepositoryPathFile = @"D:\CineBotData\LuisData";
+
+        protected string Content;
+
+        /// <summary>
+        /// Upper bound of phrases per phrase list used when filling or splitting lists.
+        /// </summary>
+        protected const int MaxItem = 4200;
+
+        protected readonly PhraselistsModel[] PhrasesList;
+
+        protected abstract List<string> GetEntityNames();
+
+        protected abstract string RadicalPhraseListName { get; }
+
+        public virtual string FilePath { get; }
+
+        protected LuisApiLuisApiHandlerPhraselists LuisHandler { get; private set; }
+
+        protected PhraseListFeaturesRepository()
+        {
+            LuisHandler = new LuisApiLuisApiHandlerPhraselists();
+        }
+
+        /// <summary>
+        /// Only lists whose name contains the radical are kept, so "personNames_3" belongs to the
+        /// personNames family.
+        /// </summary>
+        protected PhraseListFeaturesRepository(PhraselistsModel[] phraseList) : this()
+        {
+            PhrasesList = phraseList
+                .Where(a => a.Name.Contains(this.RadicalPhraseListName))
+                .ToArray();
+        }
+
+        public async void UpdateLuisRepository()
+        {
+            List<string> entityNames = this.GetEntityNames();
+
+            // No names in the database means nothing to compare, so no request is sent.
+            if (entityNames.Any() == false)
+            {
+                return;
+            }
+
+            HashSet<string> cumulNotAddedPhrases = new HashSet<string>();
+            HashSet<string> restToAdd = new HashSet<string>();
+            PhraselistsModel[] phrasesList = this.PhrasesList.Select(a =>
+            {
+                // Cleaning rewrites the Phrases of the shared models themselves, not copies.
+                a.Phrases = CleanerLuisText(a.Phrases);
+                return a;
+            }).ToArray();
+
+            // Names already present in some list, or containing a double quote, are left out;
+            // phrases are split on commas, so a name holding a comma never matches.
+            cumulNotAddedPhrases = new HashSet<string>(entityNames.Except(phrasesList
+                .SelectMany(a => a.Phrases.Split(new[] { ',' }))
+                .ToList()
+                .DistinctBy(a => a))
+                .Where(a=>a != null && !a.Contains("\"")));
+
+            // Fewer than 10 missing names is not worth a request; the lists stay as they are.
+            bool isUpdating = cumulNotAddedPhrases.Count < 10 ? false : true; 
+
+            if (isUpdating == false)
+            {
+                return;
+            }
+
+            // The list with the fewest phrases is filled first.
+            PhraselistsModel minPhrase = phrasesList.MinBy(a => a.Phrases.Split(new[] { ',' }).Count());
+
+            // For example with 4200 as the bound and 3900 phrases in the smallest list, up to 300
+            // new names go into it.
+            int phrasesToCompleteCount = MaxItem - minPhrase.Phrases.Split(new[] { ',' }).Count();
+
+            if (phrasesToCompleteCount > 0)
+            {
+                string phrasesToComplete = cumulNotAddedPhrases.Take(phrasesToCompleteCount).Aggregate((a, b) => a + "," + b);
+#pragma warning disable 4014
+                LuisApiBodyRequest bodyRequest = GetBodyRequest(minPhrase.Id, minPhrase.Name, phrasesToComplete);
+
+                await LuisHandler.Update(bodyRequest);
+                LuisHandler.Response.EnsureSuccessStatusCode();
+
+                if (LuisHandler.Response.StatusCode != HttpStatusCode.OK)
+                {
+                    Console.WriteLine($"error with : impossible to update phraselist: code error {LuisHandler.Response.StatusCode}");
+                    return;
+                }
+
+                // Names already sent are skipped; the count also adds the phrases already in all
+                // lists.
+                int countToSkip = phrasesList.Sum(a => a.Phrases.Split(new[] { ',' }).Count()) + phrasesToCompleteCount;
+                restToAdd = new HashSet<string>(cumulNotAddedPhrases.Skip(countToSkip).DistinctBy(a => a));
+            }
+
+            if (restToAdd.Any())
+            {
+                // For example 9000 remaining names give 9000 / 4200 = 2 blocks; 4200 or fewer give
+                // one block.
+                int numberBloc = restToAdd.Count > MaxItem ? restToAdd.Count / MaxItem : 1;
+
+                for (int i = 0; i < numberBloc; i++)
+                {
+                    // Each block is taken from all database names, not only from the remaining
+                    // ones.
+                    IEnumerable<string> filteredData = entityNames.Skip(MaxItem*i).Take(MaxItem);
+                    this.Content = filteredData.Any() ? filteredData.Aggregate((a, b) => a + "," + b) : "##empty";
+
+                    LuisApiBodyRequest bodyRequest = this.GetBodyRequest(0, this.Content);
+
+                    await LuisHandler.Create(bodyRequest);
+                    LuisHandler.Response.EnsureSuccessStatusCode();
+                    if (LuisHandler.Response.StatusCode != HttpStatusCode.OK)
+                    {
+                        Console.WriteLine($"error with : impossible to update phraselist: code error {LuisHandler.Response.StatusCode}");
+                        continue;
+                    }
+                }
+#pragma warning restore 4014
+            }
+        }
+
+        /// <summary>
+        /// Removes spaces around hyphens, apostrophes, brackets, dots and slashes, and joins dotted
+        /// initials, so "J. R. R." becomes "J.R.R.".
+        /// </summary>
+        private static string CleanerLuisText(string text)
+        {
+            text = text.Replace(" - ", "-")
+                .Replace(" ' ", "'")
+                .Replace("( ", "(")
+                .Replace(" )", ")")
+                .Replace(" .", ".")
+                .Replace(" / ", "/");
+
+            "A,B,C,D,E,F,G,H,I,J,K,L,M,N,O,P,Q,R,S,T,U,V,W,X,Y,Z".Split(new[] { ',' }).ForEach(a =>
+            {
+                text = text.Replace($". {a}.", $".{a}.");
+            });
+            return text;
+        }
+
+        /// <summary>
+        /// The new list is named after the radical with the next free suffix: with "personNames_1"
+        /// and "personNames_2" present it becomes "personNames_3"; with one list or none it is
+        /// "_1".
+        /// </summary>
+        private LuisApiBodyRequest GetBodyRequest(int id, string phrases)
+        {
+            int version = this.PhrasesList.Count() > 1 ?
+                this.PhrasesList.Select(a => a.Name).Where(a => Regex.IsMatch(a, @"s*.+_(?<value>[0-9]+)")).Max(a => Int32.Parse(Regex.Match(a, @"s*.+_(?<value>[0-9]+)").Groups["value"].Value)) + 1 : 1;
+
+            return GetBodyRequest(id, $"{RadicalPhraseListName}_{version}", phrases);
+        }
+
+        private static LuisApiBodyRequest GetBodyRequest(int id, string name, string phrases)
+        {
+            return new LuisApiBodyRequest
+            {
+                Id = id,
+                Editable = true,
+                IsActive = true,
+                Phrases = phrases,
+                Name = name
+            };
+        }
+    }
+}
