@@ -1,4 +1,4 @@
-namespace UpdaterLuis
+namespace UpdaterLuis.Processor
 {
     public class LuisApiBodyRequest
     {

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using System.Net.Http.Headers;
 using MoreLinq;
 
-namespace UpdaterLuis
+namespace UpdaterLuis.Processor
 {
     public abstract class LuisApiHandler
     {

@@ -4,7 +4,7 @@ using System.Net.Http;
 using System.Web;
 using System.Net.Http.Headers;
 
-namespace UpdaterLuis
+namespace UpdaterLuis.Processor
 {
     public class LuisApiHandlerPublish : LuisApiHandler
     {

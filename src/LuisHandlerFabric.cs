@@ -2,7 +2,7 @@ using UpdaterLuis.Processor;
 using System;
 using System.Collections.Generic;
 
-namespace UpdaterLuis
+namespace UpdaterLuis.Processor
 {
     /// <summary>
     /// Maps a handler type to a factory that builds a fresh handler for it.

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
 
-namespace UpdaterLuis
+namespace UpdaterLuis.Processor
 {
     public abstract class PhraseListFeaturesRepository
     {

@@ -40,7 +40,7 @@ namespace UpdaterLuis
             handlerTrain.Train(null);
 
             LuisApiHandlerPublish publisher = new LuisApiHandlerPublish();
-            publisher.Publish(null);
+            publisher.Publish(null).Wait();
         }
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace UpdaterLuis
         public void Process(RepositoryType type, PhraselistsModel[] phrasesList)
         {
             PhraseListFeaturesRepository repo = PhraseListFeaturesFabric.Instance.Get(type, phrasesList);
-            repo.UpdateLuisRepository();
+            repo.UpdateLuisRepository().Wait();
         }
     }
 }

@@ -1,4 +1,4 @@
-namespace UpdaterLuis
+namespace UpdaterLuis.Processor
 {
     /// <summary>
     /// One existing phrase list, with Phrases as comma-separated text.

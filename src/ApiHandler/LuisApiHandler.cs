@@ -24,11 +24,22 @@ namespace UpdaterLuis.ApiHandler
         /// The phrase list, train and publish calls use this base; examples go through
         /// ApiWestusBaseUrl.
         /// </summary>
-        protected static string ApiOxfordBaseUrl = $"https://api.projectoxford.ai/luis/v1.0/prog/apps/{AppId}/";
-        protected static string ApiWestusBaseUrl = $"https://westus.api.cognitive.microsoft.com/luis/api/v2.0/apps/{AppId}/versions/{Version}";
+        protected static string ApiOxfordBaseUrl = WithHost($"https://api.projectoxford.ai/luis/v1.0/prog/apps/{AppId}/");
+        protected static string ApiWestusBaseUrl = WithHost($"https://westus.api.cognitive.microsoft.com/luis/api/v2.0/apps/{AppId}/versions/{Version}");
 
         protected NameValueCollection QueryString;
         #endregion
+
+        /// <summary>
+        /// The LUIS_API_HOST setting, when set (e.g. http://127.0.0.1:5080), takes the place of
+        /// the scheme and host of the url.
+        /// </summary>
+        private static string WithHost(string url)
+        {
+            string host = Environment.GetEnvironmentVariable("LUIS_API_HOST");
+            return string.IsNullOrEmpty(host) ? url : host.TrimEnd('/') + new Uri(url).AbsolutePath;
+        }
+
         protected string ApiUrl { get; set; }
 
         protected HttpClient Client { get; private set; }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Common.Datas;
 using Common.SharedObject;
 using MoreLinq;
@@ -52,7 +53,7 @@ namespace UpdaterLuis.PhraseListFeatures.Repository
                 .ToArray();
         }
 
-        public async void UpdateLuisRepository()
+        public async Task UpdateLuisRepository()
         {
             List<string> entityNames = this.GetEntityNames();
 
