@@ -99,7 +99,7 @@ namespace UpdaterLuis.PhraseListFeatures.Repository
             {
                 string phrasesToComplete = cumulNotAddedPhrases.Take(phrasesToCompleteCount).Aggregate((a, b) => a + "," + b);
 #pragma warning disable 4014
-                LuisApiBodyRequest bodyRequest = GetBodyRequest(minPhrase.Id, minPhrase.Name, phrasesToComplete);
+                LuisApiBodyRequest bodyRequest = GetBodyRequest(minPhrase.Id, minPhrase.Name, minPhrase.Phrases + "," + phrasesToComplete);
 
                 await LuisHandler.Update(bodyRequest);
                 LuisHandler.Response.EnsureSuccessStatusCode();
@@ -109,27 +109,22 @@ namespace UpdaterLuis.PhraseListFeatures.Repository
                     Console.WriteLine($"error with : impossible to update phraselist: code error {LuisHandler.Response.StatusCode}");
                     return;
                 }
-
-                // Names already sent are skipped; the count also adds the phrases already in all
-                // lists.
-                int countToSkip = phrasesList.Sum(a => a.Phrases.Split(new[] { ',' }).Count()) + phrasesToCompleteCount;
-                restToAdd = new HashSet<string>(cumulNotAddedPhrases.Skip(countToSkip).DistinctBy(a => a));
             }
+
+            // Names just sent to the smallest list are skipped; with a full list, none is.
+            restToAdd = new HashSet<string>(cumulNotAddedPhrases.Skip(phrasesToCompleteCount).DistinctBy(a => a));
 
             if (restToAdd.Any())
             {
-                // For example 9000 remaining names give 9000 / 4200 = 2 blocks; 4200 or fewer give
-                // one block.
-                int numberBloc = restToAdd.Count > MaxItem ? restToAdd.Count / MaxItem : 1;
+                // For example 9000 remaining names give 3 blocks; 4200 or fewer give one block.
+                int numberBloc = (restToAdd.Count + MaxItem - 1) / MaxItem;
 
                 for (int i = 0; i < numberBloc; i++)
                 {
-                    // Each block is taken from all database names, not only from the remaining
-                    // ones.
-                    IEnumerable<string> filteredData = entityNames.Skip(MaxItem*i).Take(MaxItem);
+                    IEnumerable<string> filteredData = restToAdd.Skip(MaxItem*i).Take(MaxItem);
                     this.Content = filteredData.Any() ? filteredData.Aggregate((a, b) => a + "," + b) : "##empty";
 
-                    LuisApiBodyRequest bodyRequest = this.GetBodyRequest(0, this.Content);
+                    LuisApiBodyRequest bodyRequest = this.GetBodyRequest(0, this.Content, i);
 
                     await LuisHandler.Create(bodyRequest);
                     LuisHandler.Response.EnsureSuccessStatusCode();
@@ -158,20 +153,23 @@ namespace UpdaterLuis.PhraseListFeatures.Repository
 
             "A,B,C,D,E,F,G,H,I,J,K,L,M,N,O,P,Q,R,S,T,U,V,W,X,Y,Z".Split(new[] { ',' }).ForEach(a =>
             {
-                text = text.Replace($". {a}.", $".{a}.");
+                while (text.Contains($". {a}."))
+                {
+                    text = text.Replace($". {a}.", $".{a}.");
+                }
             });
             return text;
         }
 
         /// <summary>
-        /// The new list is named after the radical with the next free suffix: with "personNames_1"
-        /// and "personNames_2" present it becomes "personNames_3"; with one list or none it is
-        /// "_1".
+        /// The new list of the given rank in a run (from 0) is named after the radical with the next
+        /// free suffix: with "personNames_1" and "personNames_2" present, rank 0 becomes
+        /// "personNames_3" and rank 1 "personNames_4"; where no list has a suffix, rank 0 is "_1".
         /// </summary>
-        private LuisApiBodyRequest GetBodyRequest(int id, string phrases)
+        private LuisApiBodyRequest GetBodyRequest(int id, string phrases, int rank)
         {
-            int version = this.PhrasesList.Count() > 1 ?
-                this.PhrasesList.Select(a => a.Name).Where(a => Regex.IsMatch(a, @"s*.+_(?<value>[0-9]+)")).Max(a => Int32.Parse(Regex.Match(a, @"s*.+_(?<value>[0-9]+)").Groups["value"].Value)) + 1 : 1;
+            int version = this.PhrasesList.Select(a => a.Name).Where(a => Regex.IsMatch(a, @"s*.+_(?<value>[0-9]+)"))
+                .Select(a => Int32.Parse(Regex.Match(a, @"s*.+_(?<value>[0-9]+)").Groups["value"].Value)).DefaultIfEmpty(0).Max() + 1 + rank;
 
             return GetBodyRequest(id, $"{RadicalPhraseListName}_{version}", phrases);
         }
