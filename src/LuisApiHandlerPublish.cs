@@ -3,6 +3,7 @@ using System;
 using System.Net.Http;
 using System.Web;
 using System.Net.Http.Headers;
+using System.Threading.Tasks;
 
 namespace UpdaterLuis.Processor
 {
@@ -11,10 +12,7 @@ namespace UpdaterLuis.Processor
         public LuisApiHandlerPublish()
             : base() { }
 
-        /// <summary>
-        /// async void, so the PUT cannot be awaited and its failure is not seen by callers.
-        /// </summary>
-        public async void Publish(LuisApiBodyRequest requestBody)
+        public async Task Publish(LuisApiBodyRequest requestBody)
         {
             ApiUrl = $"{ApiBaseUrl}/publish?" + QueryString;
 

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 
 namespace UpdaterLuis.Processor
 {
@@ -42,10 +43,9 @@ namespace UpdaterLuis.Processor
         public virtual string FilePath { get; }
 
         /// <summary>
-        /// async void: callers cannot await completion, and exceptions escape to the
-        /// synchronization context.
+        /// Sends the missing names; a non-success status throws to the awaiting caller.
         /// </summary>
-        public async void UpdateLuisRepository()
+        public async Task UpdateLuisRepository()
         {
             var entityNames = GetEntityNames();
 
@@ -68,18 +68,17 @@ namespace UpdaterLuis.Processor
                 // Fewer than 10 new names is treated as not worth an update.
                 if (cumulNotAddedPhrases.Count < 10) return;
 
-                // Only the smallest list is topped up; with no lists, MinBy on an empty sequence
-                // throws.
+                // Only the smallest list is topped up; with no lists, all names go into new lists.
                 var minPhrase = phrasesList.MinBy(a => a.Phrases.Split(',').Count());
 
                 // E.g. a list holding 4000 items leaves room for 200.
-                var phrasesToCompleteCount = MaxItem - minPhrase.Phrases.Split(',').Count();
+                var phrasesToCompleteCount = minPhrase == null ? 0 : MaxItem - minPhrase.Phrases.Split(',').Count();
 
                 if (phrasesToCompleteCount > 0)
                 {
                     var phrasesToComplete = cumulNotAddedPhrases.Take(phrasesToCompleteCount).Aggregate((a, b) => a + "," + b);
 
-                    var bodyRequest = GetBodyRequest(minPhrase.Id, minPhrase.Name, phrasesToComplete);
+                    var bodyRequest = GetBodyRequest(minPhrase.Id, minPhrase.Name, minPhrase.Phrases + "," + phrasesToComplete);
 
                     await LuisHandler.Update(bodyRequest);
 
@@ -92,29 +91,25 @@ namespace UpdaterLuis.Processor
                         Console.WriteLine($"error with : impossible to update phraselist: code error {LuisHandler.Response.StatusCode}");
                         return;
                     }
-
-                    // Skips the total of all existing items plus the top-up count; e.g. 3 lists of
-                    // 4200 plus 200 skips 12800 new names.
-                    int countToSkip = phrasesList.Sum(a => a.Phrases.Split(',').Count()) + phrasesToCompleteCount;
-
-                    restToAdd = new HashSet<string>(cumulNotAddedPhrases.Skip(countToSkip).DistinctBy(a => a));
                 }
+
+                // Skips the names just sent to the smallest list; with a full list, none.
+                restToAdd = new HashSet<string>(cumulNotAddedPhrases.Skip(phrasesToCompleteCount).DistinctBy(a => a));
 
                 if (restToAdd.Any())
                 {
 
-                    // At least one block; above MaxItem it rounds down, e.g. 9000 gives 2.
-                    int numberBloc = restToAdd.Count > MaxItem ? restToAdd.Count / MaxItem : 1;
+                    // Rounds up, e.g. 9000 gives 3 blocks.
+                    int numberBloc = (restToAdd.Count + MaxItem - 1) / MaxItem;
 
                     for (int i = 0; i < numberBloc; i++)
                     {
-                        // Blocks are taken from entityNames, not from restToAdd.
-                        var filteredData = entityNames.Skip(MaxItem * i).Take(MaxItem);
+                        var filteredData = restToAdd.Skip(MaxItem * i).Take(MaxItem);
 
                         // A non-empty placeholder keeps the phrases field from being blank.
                         Content = filteredData.Any() ? filteredData.Aggregate((a, b) => a + "," + b) : "##empty";
 
-                        var bodyRequest = GetBodyRequest(0, Content);
+                        var bodyRequest = GetBodyRequest(0, Content, i);
 
                         await LuisHandler.Create(bodyRequest);
 
@@ -147,19 +142,23 @@ namespace UpdaterLuis.Processor
             // Joins initials such as ". J." into ".J.".
             alphabet.Split(',').ForEach(a =>
             {
-                text = text.Replace($". {a}.", $".{a}.");
+                while (text.Contains($". {a}."))
+                {
+                    text = text.Replace($". {a}.", $".{a}.");
+                }
             });
 
             return text;
         }
 
-        private LuisApiBodyRequest GetBodyRequest(int id, string phrases)
+        private LuisApiBodyRequest GetBodyRequest(int id, string phrases, int rank)
         {
             // Captures the trailing digits after the last underscore as the list number.
             var pattern = @"s*.+_(?<value>[0-9]+)";
 
-            // Next number is the highest existing suffix plus one; with one or no lists it is 1.
-            var lastIndex = this.PhrasesList.Count() > 1 ? this.PhrasesList.Select(a => a.Name).Where(a => Regex.IsMatch(a, pattern)).Max(a => Int32.Parse(Regex.Match(a, pattern).Groups["value"].Value)) + 1 : 1;
+            // Next number is the highest existing suffix (0 without one) plus one, plus the rank of
+            // the new list in this run.
+            var lastIndex = this.PhrasesList.Select(a => a.Name).Where(a => Regex.IsMatch(a, pattern)).Select(a => Int32.Parse(Regex.Match(a, pattern).Groups["value"].Value)).DefaultIfEmpty(0).Max() + 1 + rank;
 
             return this.GetBodyRequest(id, $"{RadicalPhraseListName}_{lastIndex}", phrases);
         }

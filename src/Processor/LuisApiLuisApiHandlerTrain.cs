@@ -40,13 +40,12 @@ namespace UpdaterLuis.Processor
         }
 
         /// <summary>
-        /// PostRequest is not awaited, so Train returns before the request finishes and errors are
-        /// lost.
+        /// Waits for the train request to be sent, but not for training to finish.
         /// </summary>
         public void Train(LuisApiBodyRequest requestBody)
         {
             ApiUrl = $"{ApiBaseUrl}/train?" + QueryString;
-            PostRequest(requestBody);
+            PostRequest(requestBody).Wait();
         }
 
         /// <summary>

@@ -33,11 +33,13 @@ namespace UpdaterLuis.Tests
             Assert.Equal(Names("Category", 9000).Prepend("Old 2").Prepend("Old 1").OrderBy(a => a), this.Service.PhraseLists.SelectMany(a => a.Phrases.Split(',')).OrderBy(a => a));
         }
 
-        [Fact]
-        public void FullListSendsTheMissingNamesToANewList()
+        [Theory]
+        [InlineData("serieNames")]
+        [InlineData("personNames_1")]
+        public void FullOrNoListSendsTheMissingNamesToANewList(string existingList)
         {
             this.Write(Names("Series", 10).Select(a => new Series { Name = a }));
-            this.AddList("serieNames", string.Join(",", Names("Old", 4200)));
+            this.AddList(existingList, string.Join(",", Names("Old", 4200)));
 
             new PhraseListFeaturesUpdater().Process(RepositoryType.SeriesName, ServiceLists());
 

@@ -92,8 +92,8 @@ namespace UpdaterLuis.PhraseListFeatures.Repository
             PhraselistsModel minPhrase = phrasesList.MinBy(a => a.Phrases.Split(new[] { ',' }).Count());
 
             // For example with 4200 as the bound and 3900 phrases in the smallest list, up to 300
-            // new names go into it.
-            int phrasesToCompleteCount = MaxItem - minPhrase.Phrases.Split(new[] { ',' }).Count();
+            // new names go into it; with no list of the family yet, all go into new lists.
+            int phrasesToCompleteCount = minPhrase == null ? 0 : MaxItem - minPhrase.Phrases.Split(new[] { ',' }).Count();
 
             if (phrasesToCompleteCount > 0)
             {
