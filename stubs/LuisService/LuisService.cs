@@ -178,7 +178,6 @@ namespace UpdaterLuis.Stubs
     /// </summary>
     public class TrainDetails
     {
-        public int StatusId { get; set; }
         public string Status { get; set; }
         public DateTime TrainingTime { get; set; }
         public int ExampleCount { get; set; }

@@ -45,11 +45,9 @@ namespace UpdaterLuis.Tests
             File.WriteAllText(Path.Combine(this.dataDir, $"{typeof(T).Name}.json"), JsonConvert.SerializeObject(items));
         }
 
-        protected PhraseList AddList(string name, string phrases)
+        protected void AddList(string name, string phrases)
         {
-            PhraseList list = new PhraseList { Id = this.Service.PhraseLists.Count + 1, Name = name, Phrases = phrases };
-            this.Service.PhraseLists.Add(list);
-            return list;
+            this.Service.PhraseLists.Add(new PhraseList { Id = this.Service.PhraseLists.Count + 1, Name = name, Phrases = phrases });
         }
 
         /// <summary>
