@@ -22,7 +22,7 @@ namespace UpdaterLuis.Processor
         /// </summary>
         protected const int MaxItem = 4200;
 
-        protected LuisApiLuisApiHandlerPhraselists LuisHandler { get; private set; }
+        protected LuisApiHandlerPhraselists LuisHandler { get; private set; }
 
         protected abstract List<string> GetEntityNames();
 
@@ -30,7 +30,7 @@ namespace UpdaterLuis.Processor
 
         public PhraseListFeaturesRepository()
         {
-            this.LuisHandler = new LuisApiLuisApiHandlerPhraselists();
+            this.LuisHandler = new LuisApiHandlerPhraselists();
         }
 
         public PhraseListFeaturesRepository(PhraselistsModel[] phraseList)

@@ -14,11 +14,11 @@ namespace UpdaterLuis
     /// </summary>
     public class PhraseListFeaturesUpdater
     {
-        protected LuisApiLuisApiHandlerPhraselists LuisHandler { get; private set; }
+        protected LuisApiHandlerPhraselists LuisHandler { get; private set; }
 
         public void Process()
         {
-            LuisApiLuisApiHandlerPhraselists handler = new LuisApiLuisApiHandlerPhraselists();
+            LuisApiHandlerPhraselists handler = new LuisApiHandlerPhraselists();
             string jsonString = handler.Get();
 
             PhraselistsModel[] phraseList = JsonConvert.DeserializeObject(jsonString, typeof (PhraselistsModel[])) as PhraselistsModel[];

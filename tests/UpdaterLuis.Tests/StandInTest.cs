@@ -55,7 +55,7 @@ namespace UpdaterLuis.Tests
         /// </summary>
         protected static PhraselistsModel[] ServiceLists()
         {
-            return JsonConvert.DeserializeObject<PhraselistsModel[]>(new LuisApiLuisApiHandlerPhraselists().Get());
+            return JsonConvert.DeserializeObject<PhraselistsModel[]>(new LuisApiHandlerPhraselists().Get());
         }
 
         private static string FreeLoopbackUrl()

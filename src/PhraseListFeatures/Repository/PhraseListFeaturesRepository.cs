@@ -35,11 +35,11 @@ namespace UpdaterLuis.PhraseListFeatures.Repository
 
         public virtual string FilePath { get; }
 
-        protected LuisApiLuisApiHandlerPhraselists LuisHandler { get; private set; }
+        protected LuisApiHandlerPhraselists LuisHandler { get; private set; }
 
         protected PhraseListFeaturesRepository()
         {
-            LuisHandler = new LuisApiLuisApiHandlerPhraselists();
+            LuisHandler = new LuisApiHandlerPhraselists();
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace UpdaterLuis.ApiHandler
     /// <summary>
     /// Reads, creates and updates phrase lists.
     /// </summary>
-    public class LuisApiLuisApiHandlerPhraselists : LuisApiHandler
+    public class LuisApiHandlerPhraselists : LuisApiHandler
     {
         public async Task Create(LuisApiBodyRequest requestBody)
         {

@@ -7,9 +7,9 @@ using System.Net.Http.Headers;
 
 namespace UpdaterLuis.Processor
 {
-    public class LuisApiLuisApiHandlerPhraselists : LuisApiHandler
+    public class LuisApiHandlerPhraselists : LuisApiHandler
     {
-        public LuisApiLuisApiHandlerPhraselists()
+        public LuisApiHandlerPhraselists()
             : base() { }
 
         public async Task Create(LuisApiBodyRequest requestBody)
