@@ -21,7 +21,7 @@ namespace UpdaterLuis
             LuisApiHandlerPhraselists handler = new LuisApiHandlerPhraselists();
             string jsonString = handler.Get();
 
-            PhraselistsModel[] phraseList = JsonConvert.DeserializeObject(jsonString, typeof (PhraselistsModel[])) as PhraselistsModel[];
+            PhraselistsModel[] phraseList = JsonConvert.DeserializeObject<PhraselistsModel[]>(jsonString);
             // An empty array from the service stops everything, including training and publishing.
             if (phraseList?.Any() == false)
             {
@@ -31,7 +31,7 @@ namespace UpdaterLuis
             #region PhraseLists des entitiés persons, series, cinemas, categories
             // Every RepositoryType value is processed, so each new enum member needs a matching
             // entry in PhraseListFeaturesFabric or the lookup there throws.
-            List<RepositoryType> repositoryTypes = Enum.GetValues(typeof (RepositoryType)).Cast<RepositoryType>().ToList();
+            List<RepositoryType> repositoryTypes = Enum.GetValues<RepositoryType>().ToList();
             repositoryTypes.ForEach(type => { Process(type, phraseList); });
             #endregion
             // Training is requested only after every repository has been processed, so the model

@@ -37,10 +37,9 @@ namespace UpdaterLuis.ApiHandler
             this.ApiUrl = $"{ApiOxfordBaseUrl}/train?" + this.QueryString;
             this.Response = await this.Client.GetAsync(ApiUrl);
             this.Response.EnsureSuccessStatusCode();
-            string responseBodyTask = await this.Response.Content.ReadAsStringAsync();
+            string responseBody = await this.Response.Content.ReadAsStringAsync();
 
-            LuisApiTrainModel[] result = JsonConvert.DeserializeObject(responseBodyTask, typeof(LuisApiTrainModel[])) as LuisApiTrainModel[];
-            return await Task.FromResult(result);
+            return JsonConvert.DeserializeObject<LuisApiTrainModel[]>(responseBody);
         }
     }
 }

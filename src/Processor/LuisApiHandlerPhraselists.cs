@@ -42,7 +42,7 @@ namespace UpdaterLuis.Processor
 
             var taskContentResponseTask = taskGetAsync.Result.Content.ReadAsStringAsync();
 
-            return taskContentResponseTask.Result.ToString();
+            return taskContentResponseTask.Result;
         }
     }
 }

@@ -59,12 +59,10 @@ namespace UpdaterLuis.Processor
 
             Response.EnsureSuccessStatusCode();
 
-            var responseBodyTask = await Response.Content.ReadAsStringAsync();
+            var responseBody = await Response.Content.ReadAsStringAsync();
 
             // A null or empty body yields a null array.
-            var result = JsonConvert.DeserializeObject(responseBodyTask.ToString(), typeof(LuisApiTrainModel[])) as LuisApiTrainModel[];
-
-            return await Task.FromResult(result);
+            return JsonConvert.DeserializeObject<LuisApiTrainModel[]>(responseBody);
         }
     }
 }

@@ -51,9 +51,6 @@ namespace UpdaterLuis.Processor
 
             if (!entityNames.Any()) return;
 
-                var cumulNotAddedPhrases = new HashSet<string>();
-                var restToAdd = new HashSet<string>();
-
                 // Select mutates the shared models in place, so cleaning persists in PhrasesList.
                 var phrasesList = PhrasesList.Select(a =>
                 {
@@ -63,7 +60,7 @@ namespace UpdaterLuis.Processor
 
                 // New names are those not already in any list, dropping nulls and names with a
                 // double quote.
-                cumulNotAddedPhrases = new HashSet<string>(entityNames.Except(phrasesList.SelectMany(a => a.Phrases.Split(',')).DistinctBy(a => a).ToList()).Where(a => a != null && !a.Contains("\"")));
+                var cumulNotAddedPhrases = new HashSet<string>(entityNames.Except(phrasesList.SelectMany(a => a.Phrases.Split(',')).DistinctBy(a => a).ToList()).Where(a => a != null && !a.Contains("\"")));
 
                 // Fewer than 10 new names is treated as not worth an update.
                 if (cumulNotAddedPhrases.Count < 10) return;
@@ -86,7 +83,7 @@ namespace UpdaterLuis.Processor
                     // codes.
                     LuisHandler.Response.EnsureSuccessStatusCode();
 
-                    if (!(LuisHandler.Response.StatusCode == HttpStatusCode.OK))
+                    if (LuisHandler.Response.StatusCode != HttpStatusCode.OK)
                     {
                         Console.WriteLine($"error with : impossible to update phraselist: code error {LuisHandler.Response.StatusCode}");
                         return;
@@ -94,7 +91,7 @@ namespace UpdaterLuis.Processor
                 }
 
                 // Skips the names just sent to the smallest list; with a full list, none.
-                restToAdd = new HashSet<string>(cumulNotAddedPhrases.Skip(phrasesToCompleteCount).DistinctBy(a => a));
+                var restToAdd = new HashSet<string>(cumulNotAddedPhrases.Skip(phrasesToCompleteCount).DistinctBy(a => a));
 
                 if (restToAdd.Any())
                 {
@@ -115,7 +112,7 @@ namespace UpdaterLuis.Processor
 
                         LuisHandler.Response.EnsureSuccessStatusCode();
 
-                        if (!(LuisHandler.Response.StatusCode == HttpStatusCode.OK))
+                        if (LuisHandler.Response.StatusCode != HttpStatusCode.OK)
                         {
                             Console.WriteLine($"error with : impossible to update phraselist: code error {LuisHandler.Response.StatusCode}");
                             continue;

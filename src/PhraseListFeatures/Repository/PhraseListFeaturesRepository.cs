@@ -63,8 +63,6 @@ namespace UpdaterLuis.PhraseListFeatures.Repository
                 return;
             }
 
-            HashSet<string> cumulNotAddedPhrases = new HashSet<string>();
-            HashSet<string> restToAdd = new HashSet<string>();
             PhraselistsModel[] phrasesList = this.PhrasesList.Select(a =>
             {
                 // Cleaning rewrites the Phrases of the shared models themselves, not copies.
@@ -74,16 +72,14 @@ namespace UpdaterLuis.PhraseListFeatures.Repository
 
             // Names already present in some list, or containing a double quote, are left out;
             // phrases are split on commas, so a name holding a comma never matches.
-            cumulNotAddedPhrases = new HashSet<string>(entityNames.Except(phrasesList
+            HashSet<string> cumulNotAddedPhrases = new HashSet<string>(entityNames.Except(phrasesList
                 .SelectMany(a => a.Phrases.Split(new[] { ',' }))
                 .ToList()
                 .DistinctBy(a => a))
                 .Where(a=>a != null && !a.Contains("\"")));
 
             // Fewer than 10 missing names is not worth a request; the lists stay as they are.
-            bool isUpdating = cumulNotAddedPhrases.Count < 10 ? false : true; 
-
-            if (isUpdating == false)
+            if (cumulNotAddedPhrases.Count < 10)
             {
                 return;
             }
@@ -98,7 +94,6 @@ namespace UpdaterLuis.PhraseListFeatures.Repository
             if (phrasesToCompleteCount > 0)
             {
                 string phrasesToComplete = cumulNotAddedPhrases.Take(phrasesToCompleteCount).Aggregate((a, b) => a + "," + b);
-#pragma warning disable 4014
                 LuisApiBodyRequest bodyRequest = GetBodyRequest(minPhrase.Id, minPhrase.Name, minPhrase.Phrases + "," + phrasesToComplete);
 
                 await LuisHandler.Update(bodyRequest);
@@ -112,7 +107,7 @@ namespace UpdaterLuis.PhraseListFeatures.Repository
             }
 
             // Names just sent to the smallest list are skipped; with a full list, none is.
-            restToAdd = new HashSet<string>(cumulNotAddedPhrases.Skip(phrasesToCompleteCount).DistinctBy(a => a));
+            HashSet<string> restToAdd = new HashSet<string>(cumulNotAddedPhrases.Skip(phrasesToCompleteCount).DistinctBy(a => a));
 
             if (restToAdd.Any())
             {
@@ -134,7 +129,6 @@ namespace UpdaterLuis.PhraseListFeatures.Repository
                         continue;
                     }
                 }
-#pragma warning restore 4014
             }
         }
 
